@@ -27,6 +27,8 @@ public class Apple : MonoBehaviour {
 			if(shakeDelta / sampleTime >= threshold){
 				Clicked ();
 			}
+			// The next sample starts afresh, so a second of shaking calls Clicked once.
+			shakeDelta = elapsedTime = 0.0f;
 		}
 	}
 
