@@ -21,7 +21,8 @@ public class Timer : MonoBehaviour
 
 			if (timer <= 0)
 			{
-				// Called every frame once time runs out, until timerRunning is cleared.
+				// Stops the countdown, so the game is over once.
+				timerRunning = false;
 				gameController.GameOver();
 			}
 		}

@@ -39,7 +39,6 @@ public class JobTests
 		controller.nextLevelName = "next";
 		controller.waitTimeOnComplete = 1f;
 		controller.gameOverCameraObject = new GameObject("Game Over Camera");
-		controller.gameOverCameraObject.AddComponent<Camera>();
 		controller.gameOverCameraObject.SetActive(false);
 		return controller;
 	}
@@ -148,7 +147,7 @@ public class JobTests
 		digStart.SetActive(true);
 		Run(0.5f);
 		Assert.Equal("Time Left: 1", timer.timerText.text);
-		Run(1.5f);
+		Run(2f);
 		Assert.Equal("Time Left: 0", timer.timerText.text);
 		Assert.True(controller.gameOverCameraObject.activeSelf);
 	}
