@@ -3,9 +3,9 @@ using UnityEngine.UI;
 using Xunit;
 
 // One class, so that the tests run one at a time on the static engine.
-public class JobTests
+public class GameTests
 {
-	public JobTests()
+	public GameTests()
 	{
 		Application.LoadLevel("test");
 	}
